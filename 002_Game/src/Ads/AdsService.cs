@@ -1,0 +1,132 @@
+using System;
+using DevTools;
+using GoogleMobileAds.Api;
+using UnityEngine;
+
+namespace Ads
+{
+    /// <summary>
+    /// Keeps one rewarded video loaded: the constructor requests the first, and a close or failed
+    /// load requests the next.
+    /// </summary>
+    public class AdsService
+    {
+        private readonly RewardBasedVideoAd rewardBasedVideoAd;
+
+        public AdsService()
+        {
+            Debug.Log("Ads - Initialize MobileAds");
+            
+            // The SDK is started before the ad instance is fetched and the first load is
+            // requested.
+            MobileAds.Initialize(GetAppId());
+            
+            rewardBasedVideoAd = RewardBasedVideoAd.Instance;
+            // Listeners go on before the first load so an early load or failure is still handled.
+            AddListeners();
+            RequestVideoReward();
+        }
+
+        private void AddListeners()
+        {
+            rewardBasedVideoAd.OnAdClosed += HandleOnAdClosed;
+            // Called when an ad request failed to load.
+            rewardBasedVideoAd.OnAdFailedToLoad += HandleOnAdFailedToLoad;
+            // Called when the ad will leave the application
+            rewardBasedVideoAd.OnAdLeavingApplication += HandleOnAdLeavingApplication;
+            // Called when an ad request has successfully loaded.
+            rewardBasedVideoAd.OnAdLoaded += HandleOnAdLoaded;
+            // Called when an ad is shown.
+            rewardBasedVideoAd.OnAdOpening += HandleOnAdOpening;
+            rewardBasedVideoAd.OnAdRewarded += HandleOnAdRewarded;
+            rewardBasedVideoAd.OnAdStarted += HandleOnAdStarted;
+            // Called when the ad has completed playing.
+            rewardBasedVideoAd.OnAdCompleted += HandleOnAdCompleted;
+        }
+
+        /// <summary>
+        /// Returns silently when nothing is loaded. No request is made here; reloading is left to
+        /// the close and failure handlers.
+        /// </summary>
+        public void ShowVideoReward()
+        {
+            var isLoaded = rewardBasedVideoAd.IsLoaded();
+            Debug.Log("Ads - ShowVideoAd. IsLoaded: " + isLoaded);
+            if (!isLoaded)
+            {
+                return;
+            }
+            
+            rewardBasedVideoAd.Show();
+        }
+
+        private void RequestVideoReward()
+        {
+            AdRequest request = new AdRequest.Builder().Build();
+            var unitId = GetAddUnitId();
+            rewardBasedVideoAd.LoadAd(request, unitId);
+            Debug.Log("Ads - LoadVideo: " + unitId);
+        }
+
+        private static string GetAppId()
+        {
+            var keyRawString = ApplicationProperties.GetString("admob.android.appid");
+            
+            return keyRawString;
+        }
+
+        private static string GetAddUnitId()
+        {
+            var keyRawString = ApplicationProperties.GetString("admob.android.video.adunit");
+            
+            return keyRawString;
+        }
+        #region listeners
+
+        private void HandleOnAdLoaded(object sender, EventArgs args)
+        {
+            Debug.Log("Ads - HandleOnAdLoaded");
+        }
+
+        private void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
+        {
+            Debug.Log("Ads - Rewarded video ad failed to load: " + args.Message);
+            // Retries at once with no delay or limit, so every failure leads straight to another
+            // request.
+            RequestVideoReward();
+        }
+
+        private void HandleOnAdOpening(object sender, EventArgs args)
+        {
+            Debug.Log("Ads - HandleOnAdOpening");
+        }
+
+        private void HandleOnAdStarted(object sender, EventArgs args)
+        {
+            Debug.Log("Ads - HandleOnAdStarted");
+        }
+
+        private void HandleOnAdClosed(object sender, EventArgs args)
+        {
+            Debug.Log("Ads - HandleOnAdClosed");
+            // A shown video cannot be shown again, so the next one is requested here.
+            RequestVideoReward();
+        }
+
+        private void HandleOnAdRewarded(object sender, EventArgs args)
+        {
+            Debug.Log("Ads - HandleOnAdRewarded");
+        }
+
+        private void HandleOnAdLeavingApplication(object sender, EventArgs args)
+        {
+            Debug.Log("Ads - HandleOnAdLeavingApplication");
+        }
+
+        private void HandleOnAdCompleted(object sender, EventArgs args)
+        {
+            Debug.Log("Ads - HandleOnAdCompleted");
+        }
+        #endregion        
+    }
+}
