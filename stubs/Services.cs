@@ -1,0 +1,128 @@
+// Stand-ins for outside services that are not rebuilt here: the AdMob rewarded video, the Amplitude
+// analytics client and the easing functions of a standard-assets package. Each does plainly what
+// the game asks of it.
+using System.Collections.Generic;
+using System.Linq;
+using UniRx;
+
+namespace GoogleMobileAds.Api
+{
+    public static class MobileAds
+    {
+        public static string AppId { get; private set; }
+
+        public static void Initialize(string appId)
+        {
+            AppId = appId;
+        }
+    }
+
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public AdRequest Build()
+            {
+                return new AdRequest();
+            }
+        }
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+
+    // A load succeeds on the next frame, unless a test has asked for failures; Show plays a loaded
+    // video's events through to its close.
+    public class RewardBasedVideoAd
+    {
+        public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
+
+        public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdRewarded, OnAdClosed, OnAdLeavingApplication, OnAdCompleted;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        public int FailuresToCome;
+        public readonly List<string> Requests = new List<string>();
+        bool loaded;
+
+        public bool IsLoaded()
+        {
+            return loaded;
+        }
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            Requests.Add(adUnitId);
+            Observable.NextFrame().Subscribe(_ =>
+            {
+                if (FailuresToCome > 0)
+                {
+                    FailuresToCome--;
+                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+                    return;
+                }
+                loaded = true;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            });
+        }
+
+        public void Show()
+        {
+            if (!loaded) return;
+            loaded = false;
+            new[] { OnAdOpening, OnAdStarted, OnAdRewarded, OnAdCompleted, OnAdClosed }.ToList()
+                .ForEach(handler => handler?.Invoke(this, EventArgs.Empty));
+        }
+    }
+}
+
+namespace Standard_Assets.Assets.Package
+{
+    public static class Easings
+    {
+        public static float Linear(float t)
+        {
+            return t;
+        }
+
+        public static float SineOut(float t)
+        {
+            return (float) Math.Sin(t * Math.PI / 2);
+        }
+    }
+}
+
+// Keeps what it is sent and prints each event when logging is on.
+public class Amplitude
+{
+    public static readonly Amplitude Instance = new Amplitude();
+
+    public bool logging;
+    public string apiKey;
+    public bool sessionEvents;
+    public Dictionary<string, object> userProperties = new Dictionary<string, object>();
+    public readonly List<KeyValuePair<string, Dictionary<string, object>>> events = new List<KeyValuePair<string, Dictionary<string, object>>>();
+
+    public void init(string key)
+    {
+        apiKey = key;
+    }
+
+    public void trackSessionEvents(bool track)
+    {
+        sessionEvents = track;
+    }
+
+    public void setUserProperties(Dictionary<string, object> properties)
+    {
+        userProperties = new Dictionary<string, object>(properties);
+    }
+
+    public void logEvent(string name, Dictionary<string, object> properties)
+    {
+        events.Add(new KeyValuePair<string, Dictionary<string, object>>(name, properties));
+        if (!logging) return;
+        Console.WriteLine("Amplitude " + name + " " + string.Join(", ", properties.Concat(userProperties).Select(p => p.Key + "=" + p.Value)));
+    }
+}
