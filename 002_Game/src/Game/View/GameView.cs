@@ -4,7 +4,6 @@ using Shared.View;
 using Monsters.Model;
 using Translator;
 using UniRx;
-using UniRx.Triggers;
 using UnityEngine;
 using UnityEngine.UI;
 

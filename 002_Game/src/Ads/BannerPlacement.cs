@@ -1,0 +1,7 @@
+namespace Ads
+{
+    public enum BannerPlacement
+    {
+        SelectorScreen
+    }
+}

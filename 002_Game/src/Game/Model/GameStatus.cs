@@ -1,0 +1,9 @@
+namespace Game.Model
+{
+    public enum GameStatus
+    {
+        WIN,
+        LOSE,
+        DRAW
+    }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Inventories.View
+{
+	public class InventoryView : Shared.View.View
+	{
+		[SerializeField] private Text gold;
+
+		public void SetGold(int amount)
+		{
+			gold.text = amount.ToString();
+		}
+	}
+}

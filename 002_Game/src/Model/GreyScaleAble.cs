@@ -1,0 +1,9 @@
+namespace Model
+{
+    public interface GreyScaleAble
+    {
+        void AddGreyScale();
+
+        void RemoveGreyScale();
+    }
+}

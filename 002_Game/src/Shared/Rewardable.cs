@@ -1,0 +1,12 @@
+namespace Shared
+{
+	public interface Rewardable
+	{
+		int GetAmount();
+
+		/// <summary>
+		/// One of RewardsType.
+		/// </summary>
+		string GetType();
+	}
+}
