@@ -37,7 +37,7 @@ namespace GoogleMobileAds.Api
     // video's events through to its close.
     public class RewardBasedVideoAd
     {
-        public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
+        public static RewardBasedVideoAd Instance = new RewardBasedVideoAd();
 
         public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdRewarded, OnAdClosed, OnAdLeavingApplication, OnAdCompleted;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
