@@ -56,7 +56,7 @@ static class World
     public static void StartMatch()
     {
         Start();
-        Do("click skipButton", "wait 1.5", "click playButton", "wait 8");
+        Do("click skipButton", "wait 1.5", "click playButton", "wait 9");
     }
 
     public static T Field<T>(object target, string name)
