@@ -9,11 +9,18 @@ namespace DevTools
     /// </summary>
     public static class ApplicationProperties
     {
-        private static readonly Dictionary<string, string> properties =
-            File.ReadLines(Path.Combine(AppContext.BaseDirectory, "application.properties"))
+        private static readonly Dictionary<string, string> properties = Load("application.properties");
+
+        /// <summary>
+        /// Reads a key=value file shipped beside the game; the strings file has the same form.
+        /// </summary>
+        public static Dictionary<string, string> Load(string fileName)
+        {
+            return File.ReadLines(Path.Combine(AppContext.BaseDirectory, fileName))
                 .Where(line => line.Contains('='))
                 .Select(line => line.Split('=', 2))
                 .ToDictionary(pair => pair[0].Trim(), pair => pair[1].Trim());
+        }
 
         public static string GetString(string key)
         {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
-using System.Linq;
+using DevTools;
 
 namespace Translator
 {
@@ -9,11 +8,7 @@ namespace Translator
     /// </summary>
     public static class TranslatorService
     {
-        private static readonly Dictionary<string, string> texts =
-            File.ReadLines(Path.Combine(AppContext.BaseDirectory, "strings.properties"))
-                .Where(line => line.Contains('='))
-                .Select(line => line.Split('=', 2))
-                .ToDictionary(pair => pair[0].Trim(), pair => pair[1].Trim());
+        private static readonly Dictionary<string, string> texts = ApplicationProperties.Load("strings.properties");
 
         public static string Get(string key)
         {
