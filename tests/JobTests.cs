@@ -54,7 +54,11 @@ public class JobTests
     public void BrowsingShowsCostsAndBuyingSpendsGoldAndUnlocks()
     {
         World.Start();
-        World.Do("click skipButton", "wait 1.5", "click rightButton");
+        World.Do("click skipButton", "wait 1.5", "click leftButton");
+        Assert.Contains("buyButton/currencyAmount: 500", World.Look());
+        World.Do("wait 0.5", "click rightButton");
+        Assert.Contains("selectorView/playButton [button]", World.Look());
+        World.Do("wait 0.5", "click rightButton");
         var look = World.Look();
         Assert.Contains("buyButton/currencyAmount: 100", look);
         Assert.Contains("buyButton/button [button]", look);
@@ -225,7 +229,7 @@ public class JobTests
     }
 
     [Fact]
-    public void AnIdleUserLosesAndGoesBackToTheSelector()
+    public void AnIdleUserLosesAndGoesBackToTheSelectorForAnotherMatch()
     {
         World.StartMatch();
         World.Do("wait 60");
@@ -240,6 +244,10 @@ public class JobTests
         Assert.DoesNotContain("Game(Clone)", look);
         Assert.Contains("selectorView/playButton [button]", look);
         Assert.Contains("inventoryView/gold: 100", look);
+
+        World.Do("click playButton", "wait 10");
+        Assert.Equal("4:59", Text("Game(Clone)/time"));
+        Assert.True(World.User().GetFalling().HasValue);
     }
 
     [Fact]

@@ -8,6 +8,11 @@ using UnityEngine;
 
 public class UtilitiesTests
 {
+    public UtilitiesTests()
+    {
+        Engine.Reset();
+    }
+
     static List<T> Record<T>(IObservable<T> source)
     {
         var values = new List<T>();
