@@ -105,7 +105,10 @@ public class JobTests
     public void PlayingSavesTheNameSearchesAndStartsTheMatch()
     {
         World.Start();
-        World.Do("click skipButton", "wait 1.5", "type usernameField Ana", "click playButton", "wait 3.2");
+        World.Do("click skipButton", "wait 1.5", "type usernameField Ana", "click playButton");
+        Assert.True(World.Find("searchView").activeSelf);
+        World.Do("wait 3.2");
+        Assert.False(World.Find("searchView").activeSelf);
         Assert.Equal("Ana", new UserService().Load().GetUsername());
         Assert.Contains("versusTransitionView/playerName: Ana", World.Look());
         Assert.Contains("versusTransitionView/playerMonster: Slime", World.Look());
