@@ -1,16 +1,20 @@
 using System.IO;
 using System.Linq;
+using Game.View;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace Host
 {
     /// <summary>
-    /// A player's commands, one a line: click NAME, type NAME TEXT, wait SECONDS, look. A name is
-    /// an object's name or the end of its path.
+    /// A player's commands, one a line: click NAME, type NAME TEXT, wait SECONDS, look, and the
+    /// device's offline, online, pause and resume. A name is an object's name or the end of its path.
     /// </summary>
     public static class Commands
     {
+        // The gem view's cell, in UI units.
+        const float GemSize = 58;
+
         public static void Run(string line, TextWriter output)
         {
             var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -34,6 +38,15 @@ namespace Host
                 case "look":
                     Look(output);
                     break;
+                case "offline":
+                case "online":
+                    Application.internetReachability = words[0] == "online" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+                    Engine.Step();
+                    break;
+                case "pause":
+                case "resume":
+                    Engine.Pause(words[0] == "pause");
+                    break;
                 default:
                     output.WriteLine("unknown command: " + words[0]);
                     break;
@@ -48,17 +61,29 @@ namespace Host
                 .FirstOrDefault(component => component != null);
         }
 
-        // The texts on active objects, and the buttons a player can click.
+        // The texts on active objects, the gems, the turned objects, and the buttons a player can click.
         static void Look(TextWriter output)
         {
             foreach (var o in Scenes.Roots.SelectMany(root => Scenes.Objects(root)).Where(o => o.activeInHierarchy))
             {
                 var text = o.GetComponent<Text>()?.text ?? o.GetComponent<TMPro.TextMeshProUGUI>()?.text ?? o.GetComponent<InputField>()?.text;
                 var button = o.GetComponent<Button>();
-                if (!string.IsNullOrEmpty(text)) output.WriteLine(Scenes.Path(o) + ": " + text);
+                if (o.transform.localEulerAngles.z != 0) output.WriteLine(Scenes.Path(o) + ": turned");
+                if (o.GetComponent<GemView>() != null) output.WriteLine(Scenes.Path(o) + ": " + Gem(o));
+                else if (!string.IsNullOrEmpty(text)) output.WriteLine(Scenes.Path(o) + ": " + text);
                 else if (button != null && button.interactable) output.WriteLine(Scenes.Path(o) + " [button]");
                 else if (o.GetComponent<InputField>() != null) output.WriteLine(Scenes.Path(o) + " [field]");
             }
+        }
+
+        // A gem's cell from its position, and what its animator and image show.
+        static string Gem(GameObject gem)
+        {
+            var position = gem.transform.anchoredPosition;
+            var parts = Scenes.Objects(gem).ToList();
+            return "at " + Math.Round(position.x / GemSize) + "," + Math.Round(position.y / GemSize)
+                + (parts.Any(part => part.GetComponent<Animator>()?.triggers.Contains("flash") == true) ? " flashing" : "")
+                + (parts.Any(part => part.GetComponent<Image>()?.material != null) ? " grey" : "");
         }
     }
 }

@@ -87,10 +87,7 @@ public class JobTests
     public void OfflineBuyAndPlayShowAnErrorThatCloses()
     {
         World.Start();
-        World.Do("click skipButton", "wait 1.5");
-        Application.internetReachability = NetworkReachability.NotReachable;
-
-        World.Do("click playButton");
+        World.Do("click skipButton", "wait 1.5", "offline", "click playButton");
         Assert.Contains("errorModalView/message: No internet connection", World.Look());
         World.Do("click acceptButton", "wait 3.5");
         Assert.DoesNotContain("errorModalView", World.Look());
@@ -277,16 +274,14 @@ public class JobTests
     public void LosingTheConnectionOrLeavingTheAppEndsTheMatch()
     {
         World.StartMatch();
-        Application.internetReachability = NetworkReachability.NotReachable;
-        World.Do("wait 0.1");
+        World.Do("offline");
         Assert.Contains("errorModalView/message: No internet connection", World.Look());
-        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        World.Do("click acceptButton", "wait 2.5");
+        World.Do("online", "click acceptButton", "wait 2.5");
         Assert.DoesNotContain("Game(Clone)", World.Look());
         Assert.Contains("selectorView/playButton [button]", World.Look());
 
         World.StartMatch();
-        Engine.Pause(true);
+        World.Do("pause");
         Assert.Contains("errorModalView/message: You left the game", World.Look());
         World.Do("click acceptButton", "wait 2.5");
         Assert.DoesNotContain("Game(Clone)", World.Look());

@@ -67,7 +67,7 @@ static class World
     // The match's own presenter, reached through the handler it gives its view.
     public static GamePresenter Match()
     {
-        return (GamePresenter) Find("Prefabs/Game(Clone)").GetComponent<GameView>().onApplicationBackground.Target;
+        return (GamePresenter) Find("Game(Clone)").GetComponent<GameView>().onApplicationBackground.Target;
     }
 
     public static PlayerPresenter User()
