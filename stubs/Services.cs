@@ -1,5 +1,5 @@
-// Stand-ins for outside services that are not rebuilt here: the AdMob rewarded video, the Amplitude
-// analytics client and the easing functions of a standard-assets package. Each does plainly what
+// Stand-ins for outside services that are not rebuilt here: the AdMob rewarded video and banner, the
+// Amplitude analytics client and the easing functions of a standard-assets package. Each does plainly what
 // the game asks of it.
 using System.Collections.Generic;
 using System.Linq;
@@ -54,17 +54,11 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request, string adUnitId)
         {
             Requests.Add(adUnitId);
-            Observable.NextFrame().Subscribe(_ =>
+            AdNetwork.Answer(() => FailuresToCome-- > 0, () =>
             {
-                if (FailuresToCome > 0)
-                {
-                    FailuresToCome--;
-                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
-                    return;
-                }
                 loaded = true;
                 OnAdLoaded?.Invoke(this, EventArgs.Empty);
-            });
+            }, failure => OnAdFailedToLoad?.Invoke(this, failure));
         }
 
         public void Show()
@@ -73,6 +67,69 @@ namespace GoogleMobileAds.Api
             loaded = false;
             new[] { OnAdOpening, OnAdStarted, OnAdRewarded, OnAdCompleted, OnAdClosed }.ToList()
                 .ForEach(handler => handler?.Invoke(this, EventArgs.Empty));
+        }
+    }
+
+    public enum AdPosition
+    {
+        Bottom
+    }
+
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize();
+    }
+
+    // A banner at a position: a load succeeds on the next frame, unless a test has asked for
+    // failures; Show and Hide keep whether it is visible.
+    public class BannerView
+    {
+        public static int FailuresToCome;
+        public static readonly List<BannerView> Made = new List<BannerView>();
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+
+        public readonly AdPosition Position;
+        public bool Visible { get; private set; }
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+            Position = position;
+            Made.Add(this);
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            AdNetwork.Answer(() => FailuresToCome-- > 0, () => OnAdLoaded?.Invoke(this, EventArgs.Empty), failure => OnAdFailedToLoad?.Invoke(this, failure));
+        }
+
+        public void Show()
+        {
+            Visible = true;
+        }
+
+        public void Hide()
+        {
+            Visible = false;
+        }
+
+        public void Destroy()
+        {
+            Visible = false;
+        }
+    }
+
+    // An ad request is answered on the next frame: a failure while the count a test set lasts, else a fill.
+    static class AdNetwork
+    {
+        public static void Answer(Func<bool> fails, Action filled, Action<AdFailedToLoadEventArgs> failed)
+        {
+            Observable.NextFrame().Subscribe(_ =>
+            {
+                if (fails()) failed(new AdFailedToLoadEventArgs { Message = "No fill" });
+                else filled();
+            });
         }
     }
 }

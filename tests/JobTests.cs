@@ -34,20 +34,31 @@ public class JobTests
     public void SkippingTheTutorialShowsTheSelectorWithItsBanner()
     {
         World.Start();
-        var detector = World.Find("screens").GetComponent<BannerShowerDetector>();
-        var placements = new List<BannerPlacement>();
-        var show = detector.OnShow;
-        detector.OnShow = placement => { placements.Add(placement); show(placement); };
         Assert.Contains("tutorialView/stepText", World.Do("wait 0.5", "look"));
-        Assert.Empty(placements);
+        Assert.Empty(BannerView.Made);
 
-        World.Do("click skipButton");
+        World.Do("click skipButton", "wait 0.1");
 
         Assert.Equal(1, World.Event("nav_skip_tutorial")["step"]);
         Assert.Contains("selectorView/playButton [button]", World.Look());
         Assert.DoesNotContain("tutorialView", World.Look());
-        Assert.Equal(new[] { BannerPlacement.SelectorScreen }, placements);
-        Assert.Contains("mon_banner", World.Events());
+        var banner = Assert.Single(BannerView.Made);
+        Assert.True(banner.Visible);
+        Assert.Equal(AdPosition.Bottom, banner.Position);
+        Assert.Equal(true, World.Event("mon_banner")["success"]);
+        Assert.Single(World.Events(), "mon_banner");
+
+        World.Do("click playButton", "wait 9");
+        Assert.False(banner.Visible);
+    }
+
+    [Fact]
+    public void AFailedBannerLoadIsReported()
+    {
+        World.Start();
+        BannerView.FailuresToCome = 1;
+        World.Do("click skipButton", "wait 0.1");
+        Assert.Equal(false, World.Event("mon_banner")["success"]);
     }
 
     [Fact]

@@ -19,6 +19,8 @@ static class World
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Amplitude.Instance.events.Clear();
         RewardBasedVideoAd.Instance = new RewardBasedVideoAd();
+        BannerView.Made.Clear();
+        BannerView.FailuresToCome = 0;
         Scenes.Roots.Clear();
         Scenes.Register();
         SceneManager.LoadScene("Splash");

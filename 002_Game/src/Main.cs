@@ -63,7 +63,8 @@ public class Main : MonoBehaviour
 			var user = userService.Load();
 			return new MetricsUserProfile(user.GetUsername(), inventoryService.GetAmount(), user.GetScore());
 		});
-		screens.OnShow = _ => Metrics.BannerShown(true);
+		screens.OnShow = adsService.ShowBanner;
+		screens.OnHide = adsService.HideBanner;
 
 		var navigator = new Navigator();
 		navigator.AddPresenter(new GamePresenter(new GameViewFactory(screens.transform), navigator, status,

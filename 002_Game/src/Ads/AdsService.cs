@@ -1,17 +1,27 @@
 using System;
+using AmplitudeMetrics;
 using DevTools;
 using GoogleMobileAds.Api;
 using UnityEngine;
+using Utils.Collections;
 
 namespace Ads
 {
     /// <summary>
     /// Keeps one rewarded video loaded: the constructor requests the first, and a close or failed
-    /// load requests the next.
+    /// load requests the next. Shows and hides the banner of the screen on top.
     /// </summary>
     public class AdsService
     {
+        /// <summary>
+        /// Where each placement's banner sits on the screen.
+        /// </summary>
+        private static readonly Map<BannerPlacement, AdPosition> bannerPositions = Map.Of(
+            Entry.Create(BannerPlacement.SelectorScreen, AdPosition.Bottom)
+        );
+
         private readonly RewardBasedVideoAd rewardBasedVideoAd;
+        private BannerView bannerView;
 
         public AdsService()
         {
@@ -60,6 +70,29 @@ namespace Ads
             rewardBasedVideoAd.Show();
         }
 
+        /// <summary>
+        /// Requests a new banner where the placement puts it, in place of the one before.
+        /// </summary>
+        public void ShowBanner(BannerPlacement placement)
+        {
+            bannerView?.Destroy();
+            var unitId = ApplicationProperties.GetString("admob.android.banner.adunit");
+            bannerView = new BannerView(unitId, AdSize.Banner, bannerPositions[placement]);
+            bannerView.OnAdLoaded += HandleOnBannerLoaded;
+            bannerView.OnAdFailedToLoad += HandleOnBannerFailedToLoad;
+            bannerView.LoadAd(new AdRequest.Builder().Build());
+            bannerView.Show();
+            Debug.Log("Ads - LoadBanner: " + unitId + " at " + placement);
+        }
+
+        public void HideBanner()
+        {
+            // The first screens come up before any banner was requested.
+            if (bannerView == null) return;
+            Debug.Log("Ads - HideBanner");
+            bannerView.Hide();
+        }
+
         private void RequestVideoReward()
         {
             AdRequest request = new AdRequest.Builder().Build();
@@ -86,6 +119,18 @@ namespace Ads
         private void HandleOnAdLoaded(object sender, EventArgs args)
         {
             Debug.Log("Ads - HandleOnAdLoaded");
+        }
+
+        private void HandleOnBannerLoaded(object sender, EventArgs args)
+        {
+            Debug.Log("Ads - HandleOnBannerLoaded");
+            Metrics.BannerShown(true);
+        }
+
+        private void HandleOnBannerFailedToLoad(object sender, AdFailedToLoadEventArgs args)
+        {
+            Debug.Log("Ads - Banner ad failed to load: " + args.Message);
+            Metrics.BannerShown(false);
         }
 
         private void HandleOnAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
