@@ -9,11 +9,8 @@ namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        public static string AppId { get; private set; }
-
         public static void Initialize(string appId)
         {
-            AppId = appId;
         }
     }
 
@@ -156,19 +153,15 @@ public class Amplitude
     public static readonly Amplitude Instance = new Amplitude();
 
     public bool logging;
-    public string apiKey;
-    public bool sessionEvents;
     public Dictionary<string, object> userProperties = new Dictionary<string, object>();
     public readonly List<KeyValuePair<string, Dictionary<string, object>>> events = new List<KeyValuePair<string, Dictionary<string, object>>>();
 
     public void init(string key)
     {
-        apiKey = key;
     }
 
     public void trackSessionEvents(bool track)
     {
-        sessionEvents = track;
     }
 
     public void setUserProperties(Dictionary<string, object> properties)

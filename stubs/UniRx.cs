@@ -6,14 +6,9 @@ using Rx = System.Reactive.Linq.Observable;
 
 namespace UniRx
 {
-    public struct Unit : IEquatable<Unit>
+    public struct Unit
     {
         public static readonly Unit Default = new Unit();
-
-        public bool Equals(Unit other)
-        {
-            return true;
-        }
     }
 
     public static class Observable
@@ -46,11 +41,6 @@ namespace UniRx
         public static IObservable<R> Zip<A, B, R>(IObservable<A> first, IObservable<B> second, Func<A, B, R> selector)
         {
             return Rx.Zip(first, second, selector);
-        }
-
-        public static IObservable<T> Merge<T>(params IObservable<T>[] sources)
-        {
-            return Rx.Merge(sources);
         }
 
         public static IObservable<T> Merge<T>(this IObservable<T> first, params IObservable<T>[] others)

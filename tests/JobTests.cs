@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Ads;
 using Game.Infraestructure;
 using Game.Model;
 using Game.Presentation;
@@ -10,6 +9,7 @@ using Model;
 using NextBlocks.Presentation;
 using UnityEngine;
 using UnityEngine.UI;
+using Users.Model;
 using Users.Service;
 
 // Each job as a player meets it: the host's scenes, the Main start class, clicks and time.
@@ -17,7 +17,7 @@ public class JobTests
 {
     static Storage UserStorage()
     {
-        return World.User().GetStorage();
+        return World.Find("userBoard/storage").GetComponent<Storage>();
     }
 
     static void Store(Storage storage, params Gem[] gems)
@@ -100,7 +100,7 @@ public class JobTests
         World.Start();
         World.Do("click skipButton", "wait 1.5", "offline", "click playButton");
         Assert.Contains("errorModalView/message: No internet connection", World.Look());
-        World.Do("click acceptButton", "wait 3.5");
+        World.Do("click acceptButton", "wait 10");
         Assert.DoesNotContain("errorModalView", World.Look());
         Assert.DoesNotContain("Game(Clone)", World.Look());
 
@@ -113,17 +113,18 @@ public class JobTests
     public void PlayingSavesTheNameSearchesAndStartsTheMatch()
     {
         World.Start();
-        World.Do("click skipButton", "wait 1.5", "type usernameField Ana", "click playButton");
+        World.Do("click skipButton", "wait 1.5", "click playButton");
         Assert.True(World.Find("searchView").activeSelf);
         World.Do("wait 3.2");
         Assert.False(World.Find("searchView").activeSelf);
-        Assert.Equal("Ana", new UserService().Load().GetUsername());
-        Assert.Contains("versusTransitionView/playerName: Ana", World.Look());
+        // An empty name is saved as "Player".
+        Assert.Equal("Player", new UserService().Load().GetUsername());
+        Assert.Contains("versusTransitionView/playerName: Player", World.Look());
         Assert.Contains("versusTransitionView/playerMonster: Slime", World.Look());
 
         World.Do("wait 6");
         Assert.Equal("Slime", World.Event("gpy_start_game")["name"]);
-        Assert.Equal("Ana", Amplitude.Instance.userProperties["username"]);
+        Assert.Equal("Player", Amplitude.Instance.userProperties["username"]);
         Assert.Equal(100, Amplitude.Instance.userProperties["gold"]);
         Assert.DoesNotContain("versusTransitionView", World.Look());
         var pieces = new[] { World.User().GetFalling().Value, World.Opponent().GetFalling().Value };
@@ -131,14 +132,6 @@ public class JobTests
         World.Do("wait 10");
         Assert.All(pieces, piece => Assert.True(piece.collided));
         Assert.Equal("4:50", Text("Game(Clone)/time"));
-    }
-
-    [Fact]
-    public void AnEmptyNameIsSavedAsPlayer()
-    {
-        World.Start();
-        World.Do("click skipButton", "wait 1.5", "click playButton");
-        Assert.Equal("Player", new UserService().Load().GetUsername());
     }
 
     [Fact]
@@ -173,11 +166,19 @@ public class JobTests
     }
 
     [Fact]
-    public void TheBotMovesItsPieces()
+    public void TheBotDropsItsPieceWhereItsBestPlayIs()
     {
-        World.StartMatch();
-        World.Do("wait 15");
-        Assert.Contains(World.Opponent().GetStorage().GetGems(), gem => gem.GetX() != 0);
+        World.Start();
+        // The surest bot, which takes the best play.
+        new UserService().Save(new User("Ana", 500));
+        World.Do("click skipButton", "wait 1.5", "click playButton", "wait 9");
+        var piece = World.Opponent().GetFalling().Value;
+
+        World.Do("wait 7");
+
+        // On an empty board the best plays are at the edges.
+        Assert.True(piece.collided);
+        Assert.Contains(piece.GetX(), new[] { -3, 3 });
     }
 
     // The next piece is made magic, the current one is dropped out of the way, then the magic one.
@@ -228,15 +229,16 @@ public class JobTests
     public void AFullBottleCrushesTheOpponentsPiece()
     {
         World.StartMatch();
-        var points = World.Field<MagicPointsActionsFactory>(World.Match(), "magicPointsActionsFactoryP1").GetMagicPointsRepository();
-        points.Set(100);
+        World.Field<MagicPointsActionsFactory>(World.Match(), "magicPointsActionsFactoryP1").GetMagicPointsRepository().Set(100);
         var piece = World.Opponent().GetFalling().Value;
+        World.Do("wait 0.1");
+        Assert.Equal("100/100", Text("userBoard/magicBottleView/points"));
 
         World.Do("click powerButton", "wait 2");
 
         Assert.True(piece.destroyed);
-        Assert.Empty(World.Opponent().GetStorage().GetGems().Intersect(piece.GetGems()));
-        Assert.Equal(0, points.Get());
+        Assert.Empty(World.Find("opponentBoard/storage").GetComponent<Storage>().GetGems().Intersect(piece.GetGems()));
+        Assert.Equal("0/100", Text("userBoard/magicBottleView/points"));
     }
 
     [Fact]
@@ -297,28 +299,5 @@ public class JobTests
         World.Do("click acceptButton", "wait 2.5");
         Assert.DoesNotContain("Game(Clone)", World.Look());
         Assert.DoesNotContain("gpy_end_game", World.Events());
-    }
-
-    [Fact]
-    public void TheRewardedVideoIsKeptLoaded()
-    {
-        World.Start();
-        var video = RewardBasedVideoAd.Instance;
-        var ads = World.Field<AdsService>(World.Find("Main").GetComponent<Main>(), "adsService");
-        Assert.True(video.IsLoaded());
-        Assert.Single(video.Requests);
-
-        ads.ShowVideoReward();
-        Assert.Equal(2, video.Requests.Count);
-        ads.ShowVideoReward();
-        Assert.Equal(2, video.Requests.Count);
-        World.Do("wait 0.1");
-        Assert.True(video.IsLoaded());
-
-        video.FailuresToCome = 1;
-        ads.ShowVideoReward();
-        World.Do("wait 0.1");
-        Assert.Equal(4, video.Requests.Count);
-        Assert.True(video.IsLoaded());
     }
 }

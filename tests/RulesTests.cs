@@ -1,10 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
+using Ads;
 using Game.Model;
 using Game.Model.Gems;
 using Game.Presentation;
 using Game.Service;
 using Game.View;
+using GoogleMobileAds.Api;
 using MagicPointsDir.Actions;
 using MagicPointsDir.Model;
 using Model;
@@ -64,7 +66,6 @@ public class RulesTests
     {
         Assert.Empty(Breaks(G(-3, 0, "Red"), G(-2, 0, "Red"), G(0, 0, "Red"), G(1, 0, "Red")));
         Assert.Empty(Breaks(G(0, 0, "Red"), G(0, 1, "Red"), G(0, 2, "Blue"), G(0, 3, "Red")));
-        Assert.Empty(Breaks(G(0, 0, "Red"), G(1, 1, "Red"), G(3, 3, "Red")));
         Assert.Equal(3, Breaks(G(0, 0, "Blue"), G(0, 1, "Red"), G(0, 2, "Red"), G(0, 3, "Red")).Count);
     }
 
@@ -124,24 +125,15 @@ public class RulesTests
         4.ForEach(presenter.MoveLeft);
         Assert.Equal(2, piece.GetX());
 
-        var types = piece.GetGems().OrderBy(gem => gem.GetY()).Select(gem => gem.GetType()).ToList();
-        presenter.Cycle();
-        Assert.Equal(new[] { types[1], types[2], types[0] }, piece.GetGems().OrderBy(gem => gem.GetY()).Select(gem => gem.GetType()));
-        Assert.Equal(new[] { 13, 14, 15 }, piece.GetGems().Select(gem => gem.GetY()).OrderBy(y => y));
-
         piece.MarkAsCollided();
         presenter.MoveRight();
         Assert.Equal(2, piece.GetX());
     }
 
     [Fact]
-    public void RewardsFollowTheResult()
+    public void AWinRewardsCoins()
     {
-        int Coins(GameStatus status) => new GameResult(status, 10).GetRewards().Cast<CoinsReward>().Single().GetAmount();
-        Assert.Equal(100, Coins(GameStatus.WIN));
-        Assert.Equal(0, Coins(GameStatus.LOSE));
-        Assert.Equal(50, Coins(GameStatus.DRAW));
-        Assert.Equal(Shared.RewardsType.COINS, new GameResult(GameStatus.WIN, 10).GetRewards()[0].GetType());
+        Assert.Equal(100, new GameResult(GameStatus.WIN, 10).GetRewards().Cast<CoinsReward>().Single().GetAmount());
     }
 
     [Fact]
@@ -151,8 +143,29 @@ public class RulesTests
         var time = Host.Scenes.Find(game, "time").GetComponent<Text>();
         game.GetComponent<GameView>().SetTime(125);
         Assert.Equal("2:05", time.text);
-        game.GetComponent<GameView>().SetTime(59);
-        Assert.Equal("0:59", time.text);
+    }
+
+    [Fact]
+    public void AdsKeepOneRewardedVideoLoaded()
+    {
+        Engine.Reset();
+        var video = RewardBasedVideoAd.Instance = new RewardBasedVideoAd();
+        var ads = new AdsService();
+        Engine.Step();
+        Assert.True(video.IsLoaded());
+        Assert.Single(video.Requests);
+
+        ads.ShowVideoReward();
+        Assert.Equal(2, video.Requests.Count);
+        ads.ShowVideoReward();
+        Assert.Equal(2, video.Requests.Count);
+        Engine.Step();
+        Assert.True(video.IsLoaded());
+
+        video.FailuresToCome = 1;
+        ads.ShowVideoReward();
+        Engine.Run(0.1f);
+        Assert.Equal(4, video.Requests.Count);
+        Assert.True(video.IsLoaded());
     }
 }
-

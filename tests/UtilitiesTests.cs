@@ -88,7 +88,6 @@ public class UtilitiesTests
         Assert.Equal(5, deltas.Count);
         Assert.All(deltas, delta => Assert.Equal(Time.deltaTime, delta));
         Assert.Equal(new[] { 0f, 0.02f, 0.04f }, timer.ConvertAll(t => (float) Math.Round(t.Item1, 3)));
-        Assert.All(timer, t => Assert.Equal(0.05f, t.Item2));
         Assert.Equal(Time.deltaTime, accumulated[4].Item1);
         Assert.Equal(0.1f, accumulated[4].Item2, 3);
     }

@@ -1,3 +1,4 @@
+using System;
 using Bot.Behaviours;
 using Bot.Model.Profiles;
 using Bot.Model.Profiles.Behaviours;

@@ -1,3 +1,4 @@
+using System;
 using Garvotor.Utilities.Rx;
 using UniRx;
 using UnityEngine;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UniRx;
@@ -47,7 +48,7 @@ namespace Utils.Extensions
         }
 
         /// <summary>
-        /// FIRE_DRAGON gives fireDragon.
+        /// FIRE_DRAKE gives fireDrake.
         /// </summary>
         public static string ToCamelCase(this string text)
         {

@@ -1,3 +1,5 @@
+using System;
+
 namespace Utils
 {
     public static class TimespanUtils

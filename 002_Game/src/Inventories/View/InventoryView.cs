@@ -7,6 +7,11 @@ namespace Inventories.View
 	{
 		[SerializeField] private Text gold;
 
+		private void Awake()
+		{
+			Desactivate();
+		}
+
 		public void SetGold(int amount)
 		{
 			gold.text = amount.ToString();

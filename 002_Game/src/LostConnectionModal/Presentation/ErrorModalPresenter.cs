@@ -1,3 +1,4 @@
+using System;
 using LostConnectionModal.View;
 using Translator;
 

@@ -1,3 +1,4 @@
+using System;
 using MagicPointsDir.Model;
 
 namespace MagicPointsDir.Actions
@@ -12,7 +13,8 @@ namespace MagicPointsDir.Actions
         }
 
         /// <summary>
-        /// A point a gem, times the link of the chain: three gems on the second link give 6.
+        /// Each matched gem scores the number of its link in the chain, which counts from 0: three gems
+        /// give 3 on the first link and 6 on the second.
         /// </summary>
         public void Execute(int matchedGems, int chainNumber)
         {

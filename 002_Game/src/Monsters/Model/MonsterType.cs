@@ -1,7 +1,7 @@
 namespace Monsters.Model
 {
 	/// <summary>
-	/// One a selector slot, in slot order.
+	/// The monsters a player can pick, each in a selector slot, from the free one to the dearest.
 	/// </summary>
 	public enum MonsterType
 	{

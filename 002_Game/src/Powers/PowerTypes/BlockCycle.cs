@@ -1,3 +1,5 @@
+using System;
+
 namespace Powers.PowerTypes
 {
     /// <summary>
