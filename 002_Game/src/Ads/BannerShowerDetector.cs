@@ -52,13 +52,17 @@ namespace Ads
         }
 
         /// <summary>
-        /// When ShouldShowBanner is false, no event is raised, and a banner already shown stays.
+        /// When ShouldShowBanner is false, the banner is hidden, as for a screen with no shower.
         /// </summary>
         private void ShowOrHideBannerForScreen(IBannerShower screen)
         {
             if (screen.ShouldShowBanner())
             {
                 OnShow(screen.GetPlacement());
+            }
+            else
+            {
+                HideBanner();
             }
         }
     }

@@ -43,7 +43,7 @@ namespace Bot.Behaviours
             }
             int moveTo = IncorrectColumn(play.Column) - falling.GetX();
             return AddReactionTime()
-                   .SelectMany(_ => MoveTo(IncorrectColumn(moveTo)));
+                   .SelectMany(_ => MoveTo(moveTo));
         }
 
         private int IncorrectColumn(int column)

@@ -156,12 +156,13 @@ namespace Game.Presentation
         {
             bool fallingCrushed = SpecialPowerHasCrushFalling();
             
-            // Powers play one after another, and the queue is cleared only after all of them
-            // finish. If a CrushFalling ran, the piece is gone, so a new loop starts instead of
-            // another step down.
+            // Powers play one after another, and those played leave the queue only after all of
+            // them finish; one added meanwhile plays on the next step. If a CrushFalling ran, the
+            // piece is gone, so a new loop starts instead of another step down.
+            var playedPowers = specialPowers.ToList();
             var subscription = PowerAnimations()
                 .Subscribe(_ => {
-                    specialPowers.Clear();
+                    specialPowers.RemoveAll(playedPowers.Contains);
 
                     if(fallingCrushed) StartLoop();
                     else MoveDown();

@@ -116,7 +116,7 @@ namespace Selector.Presentation {
 
         /// <summary>
         /// Buttons are disabled before the search starts so repeated taps cannot start a second
-        /// search. Only Present turns them back on.
+        /// search. Only Present, or a failed search, turns them back on.
         /// </summary>
         void OnPlay() {
             if (status.IsDisconnected()) {
@@ -132,15 +132,15 @@ namespace Selector.Presentation {
             Player player = new Player(user, selectedMonster);
             SoundManager.PlayGo();
             // The search is keyed by the user's score. Subscriptions are disposed and the game
-            // opens only when an opponent arrives, and an error in the search leaves the buttons
-            // disabled.
+            // opens only when an opponent arrives, and an error in the search enables the buttons
+            // again so the player can retry.
             Observable.Return(Unit.Default)
                 .SelectMany(_ => searchAction.Execute(user.GetScore()))
                 .Do(opponent => {
                     EndSubscriptions();
                     SoundManager.PlayMatch();
                     navigator.GoToGame(player, opponent);
-                }).Subscribe();
+                }).Subscribe(_ => { }, _ => view.SetButtonsEnable(true));
         }
 
         void UpdateUsername(User user) {
