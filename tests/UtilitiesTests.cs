@@ -54,27 +54,27 @@ public class UtilitiesTests
     }
 
     [Fact]
-    public void IntegrateFormsSumChangeTimesTime()
+    public void IntegrateFormsSumValueTimesTime()
     {
         var ts = new Subject<float>();
-        var integrated = Push(xs => xs.Integrate(ts), 1, 4, 10);
+        var integrated = Push(xs => xs.Integrate(ts), 2, 2, 2);
         ts.OnNext(0);
         ts.OnNext(0.5f);
         ts.OnNext(1.5f);
-        Assert.Equal(new[] { 1.5f, 7.5f }, integrated);
+        Assert.Equal(new[] { 1f, 3f }, integrated);
 
-        Assert.Equal(new[] { 1.5f, 4.5f }, Push(xs => xs.IntegrateWithDelta(0.5f), 1, 4, 10));
+        Assert.Equal(new[] { 1.25f, 4.75f }, Push(xs => xs.IntegrateWithDelta(0.5f), 1, 4, 10));
 
         var dts = new Subject<float>();
         var withDeltas = Push(xs => xs.IntegrateWithDeltas(dts), 1, 4, 10);
         dts.OnNext(9);
         dts.OnNext(0.5f);
         dts.OnNext(2);
-        Assert.Equal(new[] { 1.5f, 13.5f }, withDeltas);
+        Assert.Equal(new[] { 1.25f, 15.25f }, withDeltas);
 
         var perFrame = Record(Observable.EveryUpdate().Select(frame => frame * 50f).IntegrateWithUnityDelta());
         Engine.Run(0.1f);
-        Assert.Equal(new[] { 1f, 2f, 3f, 4f }, perFrame.ConvertAll(value => (float) Math.Round(value, 3)));
+        Assert.Equal(new[] { 1.5f, 4f, 7.5f, 12f }, perFrame.ConvertAll(value => (float) Math.Round(value, 3)));
     }
 
     [Fact]

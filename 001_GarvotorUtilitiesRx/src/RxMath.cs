@@ -81,16 +81,16 @@ namespace Garvotor.Utilities.Rx
         }
 
         /// <summary>
-        /// Each contribution is the change in x times the change in t. The values are summed, with
-        /// no seed, so the first output equals the first contribution.
+        /// Each contribution is the mean of two neighbouring x values times the change in t. The
+        /// values are summed, with no seed, so the first output equals the first contribution.
         /// </summary>
         public static IObservable<float> Integrate(
             this IObservable<float> xs,
             IObservable<float> ts)
         {
-            var dxs =
+            var meanXs =
                 xs
-                    .Pairwise((x0, x1) => x1 - x0);
+                    .Pairwise((x0, x1) => (x0 + x1) / 2);
 
             var dts =
                 ts
@@ -99,9 +99,9 @@ namespace Garvotor.Utilities.Rx
             var cs =
                 Observable
                     .Zip(
-                        dxs,
+                        meanXs,
                         dts,
-                        (dx, dt) => dx * dt
+                        (x, dt) => x * dt
                     );
 
             var integrals =
@@ -117,7 +117,7 @@ namespace Garvotor.Utilities.Rx
         {
             var cs =
                 xs
-                    .Pairwise((x0, x1) => (x1 - x0) * dt);
+                    .Pairwise((x0, x1) => (x0 + x1) / 2 * dt);
 
             var integrals =
                 cs
@@ -133,7 +133,7 @@ namespace Garvotor.Utilities.Rx
             // this to match their timing.
             var cs =
                 xs
-                    .Pairwise((x0, x1) => (x1 - x0) * Time.deltaTime);
+                    .Pairwise((x0, x1) => (x0 + x1) / 2 * Time.deltaTime);
 
             var integrals =
                 cs
@@ -146,16 +146,16 @@ namespace Garvotor.Utilities.Rx
             this IObservable<float> xs,
             IObservable<float> dts)
         {
-            var dxs =
+            var meanXs =
                 xs
-                    .Pairwise((x0, x1) => x1 - x0);
+                    .Pairwise((x0, x1) => (x0 + x1) / 2);
 
             var cs =
                 Observable
                     .Zip(
-                        dxs,
+                        meanXs,
                         dts.Skip(1),
-                        (dx, dt) => dx * dt
+                        (x, dt) => x * dt
                     );
 
             var integrals =
