@@ -191,9 +191,9 @@ public class SoundManager : MonoBehaviour
 			.AsUnitObservable();
 	}
 
-	private static void PlaySound(AudioClip buyMonster, float volume = .5f)
+	private static void PlaySound(AudioClip clip, float volume = .5f)
 	{
 		// PlayOneShot lets effects overlap on the one source without replacing its clip.
-		soundAudioSource.PlayOneShot(buyMonster, volume);
+		soundAudioSource.PlayOneShot(clip, volume);
 	}
 }

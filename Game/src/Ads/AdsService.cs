@@ -96,7 +96,7 @@ namespace Ads
         private void RequestVideoReward()
         {
             AdRequest request = new AdRequest.Builder().Build();
-            var unitId = GetAddUnitId();
+            var unitId = GetAdUnitId();
             rewardBasedVideoAd.LoadAd(request, unitId);
             Debug.Log("Ads - LoadVideo: " + unitId);
         }
@@ -108,7 +108,7 @@ namespace Ads
             return keyRawString;
         }
 
-        private static string GetAddUnitId()
+        private static string GetAdUnitId()
         {
             var keyRawString = ApplicationProperties.GetString("admob.android.video.adunit");
             

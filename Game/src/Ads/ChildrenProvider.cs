@@ -54,7 +54,7 @@ namespace Ads
             // Children without a Canvas sort as layer value 0.
             if (canvas == null)
             {
-                return DefaultSortingOrderInLayer;
+                return DefaultSortingLayerOrder;
             }
 
             List<SortingLayer> layers = SortingLayer.layers.ToList();
@@ -67,7 +67,7 @@ namespace Ads
         private static int SortingOrder(GameObject screen)
         {
             Canvas canvas = screen.GetComponent<Canvas>();
-            return canvas != null ? canvas.sortingOrder : DefaultSortingLayerOrder;
+            return canvas != null ? canvas.sortingOrder : DefaultSortingOrderInLayer;
         }
 
         private static int HierarchyOrder(GameObject screen, IList<GameObject> screens)

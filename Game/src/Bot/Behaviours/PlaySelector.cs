@@ -7,22 +7,22 @@ namespace Bot.Behaviours
     public class PlaySelector
     {
         private readonly BestMovesService bestMovesService;
-        private readonly int bestPlaysDetector;
+        private readonly int bestPlays;
 
-        public PlaySelector(BestMovesService bestMovesService, int bestPlaysDetector)
+        public PlaySelector(BestMovesService bestMovesService, int bestPlays)
         {
             this.bestMovesService = bestMovesService;
-            this.bestPlaysDetector = bestPlaysDetector;
+            this.bestPlays = bestPlays;
         }
 
         /// <summary>
         /// The play is picked at random from the best moves, so the same position can lead to
-        /// different plays; bestPlaysDetector goes to Random unchanged.
+        /// different plays; bestPlays goes to Random unchanged.
         /// </summary>
         public Play Execute(Falling falling, Storage storage)
         {
             List<Play> bestMoves = bestMovesService.GetBestMoves(falling, storage);
-            return bestMoves.Random(bestPlaysDetector);
+            return bestMoves.Random(bestPlays);
         }
     }
 }

@@ -106,7 +106,7 @@ namespace Game.Presentation
                     userPlayerPresenter.OpponentFalling = () => opponentPlayerPresenter.GetFalling();
                     opponentPlayerPresenter.OpponentFalling = () => userPlayerPresenter.GetFalling();
                     
-                    StarTimer();
+                    StartTimer();
 
                     var opponentScore = opponentPlayer.GetUser().GetScore();
                     
@@ -141,7 +141,7 @@ namespace Game.Presentation
         /// <summary>
         /// Resets timeElapsed, which GetMatchDuration later reports as whole seconds played.
         /// </summary>
-        private void StarTimer()
+        private void StartTimer()
         {
             timeElapsed = 0;
             var remainingTime = 300;

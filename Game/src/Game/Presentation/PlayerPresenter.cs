@@ -58,9 +58,9 @@ namespace Game.Presentation
             this.addMagicPointsByMatchingGems = addMagicPointsByMatchingGems;
             specialPowers = new List<IPower>();
 
-            rotateScreen = new RotateScreen(OnStartEffect, OnEndEffectEffect);
-            blockCycle = new BlockCycle(OnStartEffect, OnEndEffectEffect);
-            greyScale = new GreyScale(OnStartEffect, OnEndEffectEffect);
+            rotateScreen = new RotateScreen(OnStartEffect, OnEndEffect);
+            blockCycle = new BlockCycle(OnStartEffect, OnEndEffect);
+            greyScale = new GreyScale(OnStartEffect, OnEndEffect);
 
             powers = new List<Power> { rotateScreen, blockCycle, greyScale };
             nextBlockPresenter = new NextBlockPresenter(view.GetNextBlock());
@@ -430,7 +430,7 @@ namespace Game.Presentation
             }
         }
 
-        private void OnEndEffectEffect()
+        private void OnEndEffect()
         {
             if(powers.All(power => !power.IsActive()))
             {
@@ -594,9 +594,9 @@ namespace Game.Presentation
             MoveGemsUp();
             // Fills row 0 across the seven columns -3 to 3 after everything has been lifted by one
             // row.
-            Enumerable.Range(-3,NUMBER_OF_BLOCKS_PER_LINE).ForEach(y => 
+            Enumerable.Range(-3,NUMBER_OF_BLOCKS_PER_LINE).ForEach(x => 
                 {
-                    var gem = GemFactory.CreateBlock(y, 0);
+                    var gem = GemFactory.CreateBlock(x, 0);
                     view.GetStorage().Store(gem);
                 }
             );
@@ -618,11 +618,11 @@ namespace Game.Presentation
         }
 
         public IObservable<Unit> FillBoardWithBlocks() {
-            var crushPower = GetCrushBars();
+            var crushBars = GetCrushBars();
             // Adds only enough bars to fill the board. For example, with 16 rows and 3 existing
             // bars, 13 more are created.
-            var remainingHeal = BOARD_ROWS - crushPower;
-            return CreateCrushBars(remainingHeal);
+            var remainingBars = BOARD_ROWS - crushBars;
+            return CreateCrushBars(remainingBars);
         }
         
         public IObservable<Unit> DestroyRemainingGems()

@@ -127,11 +127,9 @@ namespace Game.Service
         
         private static int GetCrushBars(Storage storage)
         {
-            var CrushBarCount = storage.GetGems().Count((global::Model.Gem gem) => gem.GetType() == Game.Model.GemType.BLOCK);
+            var blockCount = storage.GetGems().Count(gem => gem.GetType() == Game.Model.GemType.BLOCK);
             // Integer division: every seven BLOCK gems count as one bar, so 13 blocks give 1.
-            var CrushBars = CrushBarCount / 7;
-
-            return CrushBars;
+            return blockCount / 7;
         }
 
     }

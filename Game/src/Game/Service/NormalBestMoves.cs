@@ -74,10 +74,10 @@ namespace Game.Service
         {
             // Sorted by Y descending, so items[0] and items[1] are the two highest-Y gems.
             var items = virtualFalling.Items().OrderByDescending(gem => gem.GetY()).ToList();
-            var bottomOneType = items[0].GetType();
-            var bottomTwoType = items[1].GetType();
+            var topOneType = items[0].GetType();
+            var topTwoType = items[1].GetType();
 
-            return bottomOneType.Equals(bottomTwoType) ? 2 : 0;
+            return topOneType.Equals(topTwoType) ? 2 : 0;
         }
 
         GemsList CreateVirtualFalling(Falling falling, Storage storage, int column, int rotates)

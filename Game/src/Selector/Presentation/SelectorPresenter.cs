@@ -183,18 +183,18 @@ namespace Selector.Presentation {
 
         /// <summary>
         /// Only the selected monster animates, and only if it is unlocked. Locked monsters are
-        /// drawn disabled. The lambda parameter shadows the view field inside the loop.
+        /// drawn disabled.
         /// </summary>
         void SetMonsterStatus() {
             MonsterView selectedMonsteView = view.GetSelectedMonster();
-            view.GetMonsters().ForEach(view => {
-                Monster monster = monsterService.GetByType(view.GetType());
-                bool isSelected = view.GetType().Equals(selectedMonsteView.GetType());
+            view.GetMonsters().ForEach(monsterView => {
+                Monster monster = monsterService.GetByType(monsterView.GetType());
+                bool isSelected = monsterView.GetType().Equals(selectedMonsteView.GetType());
                 bool animate = monster.IsUnlocked() && isSelected;
-                view.SetAnimated(animate);
-                view.ShowEnable(monster.IsUnlocked());
-                view.SetMonsterPicture(view.GetType());
-                view.SetMonsterName(view.GetType());
+                monsterView.SetAnimated(animate);
+                monsterView.ShowEnable(monster.IsUnlocked());
+                monsterView.SetMonsterPicture(monsterView.GetType());
+                monsterView.SetMonsterName(monsterView.GetType());
             });
         }
     }
