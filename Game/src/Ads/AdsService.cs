@@ -95,24 +95,19 @@ namespace Ads
 
         private void RequestVideoReward()
         {
-            AdRequest request = new AdRequest.Builder().Build();
             var unitId = GetAdUnitId();
-            rewardBasedVideoAd.LoadAd(request, unitId);
+            rewardBasedVideoAd.LoadAd(new AdRequest.Builder().Build(), unitId);
             Debug.Log("Ads - LoadVideo: " + unitId);
         }
 
         private static string GetAppId()
         {
-            var keyRawString = ApplicationProperties.GetString("admob.android.appid");
-            
-            return keyRawString;
+            return ApplicationProperties.GetString("admob.android.appid");
         }
 
         private static string GetAdUnitId()
         {
-            var keyRawString = ApplicationProperties.GetString("admob.android.video.adunit");
-            
-            return keyRawString;
+            return ApplicationProperties.GetString("admob.android.video.adunit");
         }
         #region listeners
 

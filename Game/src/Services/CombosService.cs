@@ -20,9 +20,7 @@ namespace Services
                 .Concat(field.FetchDiagonalsUpDown());
 
             // A gem can be in runs along several lines, so Distinct keeps it counted once.
-            var gems = gemsLists.SelectMany(ConsecutivesResolver.GetConsecutives).Distinct().ToList();
-
-            return gems;
+            return gemsLists.SelectMany(ConsecutivesResolver.GetConsecutives).Distinct().ToList();
         }
     }
 }

@@ -26,10 +26,9 @@ namespace Bot.Behaviours
 
         public IObservable<Unit> MoveToRightColumn(Play play, Falling falling)
         {
-            int column = play.Column;
             // Signed offset: positive means right, negative left. A target column of 5 with the
             // piece at x 2 gives 3 moves right.
-            int moveTo = column - falling.GetX();
+            int moveTo = play.Column - falling.GetX();
             return AddReactionTime()
                    .SelectMany(_ => MoveTo(moveTo));
         }

@@ -13,7 +13,6 @@ namespace Bot.Behaviours
         {
             this.botController = botController;
             this.reactionTime = reactionTime;
-            this.reactionTime = reactionTime;
         }
 
         /// <summary>

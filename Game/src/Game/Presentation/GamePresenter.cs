@@ -238,13 +238,11 @@ namespace Game.Presentation
         /// </summary>
         private IObservable<Unit> EndOfGameAnimation(GameStatus gameStatus)
         {
-            var endAnimation = Observable.ReturnUnit()
+            return Observable.ReturnUnit()
                 .SelectMany(_ => CrushFallings())
                 .SelectMany(_ => FillBoardWithBlocks(gameStatus))
                 .SelectMany(_ => DestroyRemainingGems())
                 .SelectMany(_ => UnFillBoardWithBlocks());
-
-            return endAnimation;
         }
 
         private IObservable<Unit> CrushFallings()

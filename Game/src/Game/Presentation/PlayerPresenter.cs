@@ -267,8 +267,7 @@ namespace Game.Presentation
 
         public Storage GetStorage()
         {
-            var storage = view.GetStorage();
-            return storage;
+            return view.GetStorage();
         }
 
         public IObservable<bool> BreakGems(List<Gem> gemsToDestroy)
@@ -452,7 +451,7 @@ namespace Game.Presentation
         private bool FreeSpace(Vector2 vector)
         {
             var used = view.GetStorage().GetGems()
-                      .Any(gem => { var x = gem.GetX(); return x.Equals((int) vector.x) && gem.GetY().Equals((int) vector.y);});
+                      .Any(gem => gem.GetX().Equals((int) vector.x) && gem.GetY().Equals((int) vector.y));
 
             return !used;
         }
@@ -541,11 +540,9 @@ namespace Game.Presentation
             }
 
             var field = FieldFactory.Build(view.GetStorage().GetGems());
-            var matching = combosService.GetBreaks(field)
+            return combosService.GetBreaks(field)
                 .Where(gem => gem.IsBreakable())
                 .ToList();
-
-            return matching;
         }
 
         public void AddSubscriptions(Subscriptions subscriptions)

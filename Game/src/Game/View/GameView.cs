@@ -79,9 +79,7 @@ namespace Game.View
         /// </summary>
         public InputManager GetInput()
         {
-            var inputs = GetComponents<Input>().ToList();
-            var inputManager = new InputManager(inputs);
-            return inputManager;
+            return new InputManager(GetComponents<Input>().ToList());
         }
         
         /// <summary>

@@ -139,11 +139,8 @@ namespace Game.View
         IObservable<Unit> Translate(Vector2 direction, TimeSpan duration)
         {
             var origin = GetComponent<RectTransform>().anchoredPosition;
-            var end = origin + direction;
-            var start = (Vector3) origin;
-            var finish = (Vector3) end;
             // Tweens from current position; Last emits once when the move finishes.
-            return RxTween.Make(start, finish, (float) duration.TotalSeconds, Easings.SineOut)
+            return RxTween.Make(origin, origin + direction, (float) duration.TotalSeconds, Easings.SineOut)
                 .Do(position => GetComponent<RectTransform>().anchoredPosition = position)
                 .Last()
                 .AsUnitObservable();

@@ -13,8 +13,7 @@ namespace Search.Model
 
 		public CoinsReward(int amount)
 		{
-			// OR with 0 leaves the value unchanged.
-			this.amount = amount | 0;
+			this.amount = amount;
 		}
 
 		public int GetAmount()

@@ -23,10 +23,7 @@ namespace Shared.Model
 			return gameStatus;
 		}
 
-		/// <summary>
-		/// Returns the int duration boxed as an object.
-		/// </summary>
-		public object GetDuration()
+		public int GetDuration()
 		{
 			return duration;
 		}
@@ -60,28 +57,25 @@ namespace Shared.Model
 
 		private List<Rewardable> GetLoseRewards()
 		{
-			var coinsReward = new CoinsReward(0);
 			return new List<Rewardable>
 			{
-				coinsReward
+				new CoinsReward(0)
 			};
 		}
 
 		private List<Rewardable> GetWinRewards()
 		{
-			var coinsReward = new CoinsReward(100);
 			return new List<Rewardable>
 			{
-				coinsReward
+				new CoinsReward(100)
 			};
 		}
 
 		private List<Rewardable> GetDrawRewards()
 		{
-			var coinsReward = new CoinsReward(50);
 			return new List<Rewardable>
 			{
-				coinsReward
+				new CoinsReward(50)
 			};
 		}
 	}

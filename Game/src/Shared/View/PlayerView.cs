@@ -25,8 +25,7 @@ namespace Shared.View
 			var path = "Animations/Monsters/" + type + "/" + type;
 			// The controller is loaded from Resources at Animations/Monsters/<type>/<type>. A
 			// missing asset gives null through "as".
-			var ac = Resources.Load(path) as RuntimeAnimatorController;
-			animator.runtimeAnimatorController = ac;
+			animator.runtimeAnimatorController = Resources.Load(path) as RuntimeAnimatorController;
 		}
 	}
 }
