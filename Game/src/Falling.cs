@@ -11,7 +11,7 @@ using static Functional.Maybe.MaybeSideEffects;
 
 /// <summary>
 /// A falling column of gems; moves are checked through CanMove, which must be assigned before any
-/// move or Cycle-free move call.
+/// move. Cycle does not check it.
 /// </summary>
 public class Falling
 {

@@ -12,8 +12,9 @@ using UnityEngine.UI;
 using Users.Model;
 using Users.Service;
 
-// Each job as a player meets it: the host's scenes, the Main start class, clicks and time.
-public class JobTests
+// What a player does, as the player meets it: the host's scenes, the Main start class, clicks
+// and time.
+public class PlayThroughTests
 {
     static Storage UserStorage()
     {
